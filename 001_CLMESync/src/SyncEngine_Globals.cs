@@ -1,0 +1,5 @@
+using Microsoft.WindowsAzure.Storage.Blob;
+
+namespace CLMESync
+{
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Diagnostics;
+
+namespace TMSSync.Services
+{
+    public static class WinAPIService
+    {
+        // const
+        private const int SW_RESTORE = 9;
+
+        // Win32 API
+        [DllImport("User32.dll")]
+        static extern bool SetForegroundWindow(IntPtr handle);
+
+        [DllImport("User32.dll")]
+        static extern bool ShowWindow(IntPtr handle, int nCmdShow);
+
+        [DllImport("User32.dll")]
+        static extern bool IsIconic(IntPtr handle);   // Minimized
+
+        public static bool IsCLMERunning()
+        {
+            return (GetCLMEProcess() != null);
+        }
+
+        public static Process GetCLMEProcess()
+        {
+            try
+            {
+                Process[] processes = Process.GetProcesses();
+
+                foreach (Process p in processes)
+                {
+                    // ProcessName has no ".exe"; matching is exact and case-sensitive, and the
+                    // first hit wins.
+                    if (p.ProcessName == "CLME20")
+                        return p;
+                }
+
+                return null;
+
+            }
+            catch
+            {
+                // A failure while listing processes reads as not running, so LaunchCLME would then
+                // start a new instance.
+                return null;
+            }
+        }
+
+        public static void LaunchCLME()
+        {
+            try
+            {
+                Process clme = GetCLMEProcess();
+
+                if (clme != null)
+                {
+                    BringToFront(clme);
+                    return;
+                }
+
+                string appPath = RegistryService.GetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "AppPath", @"C:\Program Files (x86)\CLM Explorer\CLME20.exe");
+
+                // Older stored executable names are rewritten so the started process matches the
+                // "CLME20" lookup.
+                appPath = appPath.Replace("CLME.exe", "CLME20.exe").Replace("CLME19.exe", "CLME20.exe");
+
+                // Any launch failure is swallowed, and callers get no signal.
+                Process.Start(appPath, "mydata");
+            }
+            catch
+            { }
+        }
+
+        public static void BringToFront(Process process)
+        {
+            IntPtr handle = process.MainWindowHandle;
+
+            ShowWindow(handle, SW_RESTORE);
+            SetForegroundWindow(handle);
+        }
+
+
+    }
+}
