@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
+using CLMESync;
 
 namespace TMSSync.Services
 {
