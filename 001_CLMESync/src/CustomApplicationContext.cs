@@ -6,6 +6,7 @@ using System.Timers;
 using System.Windows.Forms;
 using CLMESync.Properties;
 using CLMESync.Services;
+using Newtonsoft.Json;
 
 namespace CLMESync
 {
@@ -84,6 +85,7 @@ namespace CLMESync
                 timer.Enabled = false;
                 SyncEngine.Sync();
                 if (SyncEngine.ModifiedFlag.IsChanged) WriteMarkerFile(SyncEngine.ModifiedFlag);
+                if (SyncEngine.StudentsDidChange) PostStudents();
                 
                 // Precedence is: invalid credentials, then connection error, then the updates
                 // marker, then up to date.
@@ -158,6 +160,27 @@ namespace CLMESync
             }
             
         }
+        /// <summary>
+        /// Posts the [STUDENTS] section of the uploaded Students.dat to the web app. The flag is
+        /// cleared only when the post succeeds, so the next pass tries a failed post again.
+        /// </summary>
+        private void PostStudents()
+        {
+            try
+            {
+                var users = DatFileParserService.ParseStudentsDAT(File.ReadAllText(Path.Combine(Globals.RootFolderCLME, "Data", "Students.dat")));
+                users.ForEach(x => x.CongID = SyncEngine.CongID);
+                if (WebAPIService.Instance.PostUsersJson(Constants.AppSecret, JsonConvert.SerializeObject(users)))
+                    SyncEngine.StudentsDidChange = false;
+                else
+                    Globals.Logger.Error("Failed to post the student list");
+            }
+            catch (Exception ex)
+            {
+                Globals.Logger.Error(ex);
+            }
+        }
+
         /// <summary>
         /// Environment.Exit ends the process here, so code after Application.Run in Main is never
         /// reached on this path.

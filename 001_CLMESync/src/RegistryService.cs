@@ -5,6 +5,12 @@ namespace CLMESync
 {
     public static class RegistryService
     {
+        // Keys are opened and closed here: Mono's Registry.GetValue and SetValue leave their key
+        // open, and Mono then never reads that key again, so a value that another program sets
+        // later would not be seen.
+        private static RegistryKey Root(string keyName) => keyName.StartsWith("HKEY_LOCAL_MACHINE") ? Registry.LocalMachine : Registry.CurrentUser;
+        private static string SubKey(string keyName) => keyName.Substring(keyName.IndexOf('\\') + 1);
+
         /// <summary>
         /// Gets a string value from the registry. Can specify a default value - default is null.
         /// </summary>
@@ -12,7 +18,10 @@ namespace CLMESync
         {
             try
             {
-                return (string)Microsoft.Win32.Registry.GetValue(keyName, valueName, Default);
+                using (RegistryKey key = Root(keyName).OpenSubKey(SubKey(keyName)))
+                {
+                    return key == null ? Default : (string)key.GetValue(valueName, Default);
+                }
             }
             catch
             {
@@ -26,7 +35,10 @@ namespace CLMESync
         {
             try
             {
-                Microsoft.Win32.Registry.SetValue(keyName, valueName, value);
+                using (RegistryKey key = Root(keyName).CreateSubKey(SubKey(keyName)))
+                {
+                    key.SetValue(valueName, value);
+                }
             }
             catch
             {

@@ -218,9 +218,10 @@ namespace CLMESync
                             // .json blobs are never synced.
                             foreach (var blob in blobList.Where(x => !x.Name.EndsWith(".json")).ToList())
                             {
-                                // Blob names may use '|' or '/' as separators; both become '\' so
-                                // the key matches the LocalPath strings built with Path.Combine.
-                                string localPath = Path.Combine(syncGroup.RootFolder, syncGroup.SubFolder, blob.Name.Replace('|', '\\')).Replace('/', '\\');
+                                // Blob names may use '|' or '/' as separators; both become
+                                // Path.DirectorySeparatorChar so the key matches the LocalPath
+                                // strings built with Path.Combine.
+                                string localPath = Path.Combine(syncGroup.RootFolder, syncGroup.SubFolder, blob.Name.Replace('|', Path.DirectorySeparatorChar)).Replace('/', Path.DirectorySeparatorChar);
                                 // Drops names such as "..\x" that would resolve outside the
                                 // group's own folder.
                                 if (!IsInsideFolder(localPath, Path.Combine(syncGroup.RootFolder, syncGroup.SubFolder)))
@@ -371,7 +372,7 @@ namespace CLMESync
         private static bool IsInsideFolder(string path, string folder)
         {
             // A trailing separator is added so that "Data2\x" does not count as inside "Data".
-            string basePath = Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+            string basePath = Path.GetFullPath(folder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             string fullPath = Path.GetFullPath(path);
             return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
         }
