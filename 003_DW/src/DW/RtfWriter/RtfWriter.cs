@@ -41,5 +41,48 @@ namespace DW.RtfWriter
         Start,
         End
     }
+
+    public enum PaperOrientation
+    {
+        Portrait,
+    }
+
+    /// <summary>
+    /// Document languages, by their Windows language id.
+    /// </summary>
+    public enum Lcid
+    {
+        English = 1033,
+    }
+
+    /// <summary>
+    /// Horizontal alignment of a paragraph, or of the paragraphs that a cell adds.
+    /// </summary>
+    public enum Align
+    {
+        Left,
+        Right,
+    }
+
+    public enum AlignVertical
+    {
+        Middle,
+        Bottom,
+    }
+
+    /// <summary>
+    /// A side of a paragraph or table, for its margins.
+    /// </summary>
+    public enum Direction
+    {
+        Left,
+        Right,
+        Bottom,
+    }
+
+    public enum FontStyleFlag
+    {
+        Bold,
+    }
     #endregion
 }
