@@ -31,13 +31,28 @@ namespace Tests
             return blob.Exists() ? blob.DownloadText() : null;
         }
 
+        /// <summary>
+        /// Runs the checks while CLMESync.exe runs under that HOME, and ends it after them.
+        /// </summary>
+        static void WhileRunning(string home, Action<System.Diagnostics.Process> checks)
+        {
+            var sync = Run.Start(home, "mono", "CLMESync.exe");
+            try
+            {
+                checks(sync);
+            }
+            finally
+            {
+                if (!sync.HasExited) sync.Kill();
+            }
+        }
+
         [Fact]
         public void StartsLogsRegistersAndShutsDownOnRequest()
         {
             string home = Run.Home(out string clme);
             string log = Path.Combine(clme, "SyncLog.log");
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 Assert.True(Run.Until(() => (Run.ReadOrNull(log) ?? "").Contains("Program started")));
                 // Mono writes a registry change to its file a few seconds later.
@@ -47,27 +62,18 @@ namespace Tests
                 Assert.True(sync.WaitForExit(45000));
                 Assert.Equal("0", Run.GetRegistry(home, Run.Settings, "SyncShutdown"));
                 Assert.Contains("Shutdown requested", File.ReadAllText(log));
-            }
-            finally
-            {
-                if (!sync.HasExited) sync.Kill();
-            }
+            });
         }
 
         [Fact]
         public void PublishedFileIsDownloadedAndListedInUpdates()
         {
             string home = Run.Home(out string clme);
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 Assert.True(Run.Until(() => (Run.ReadOrNull(Path.Combine(clme, "updates.txt")) ?? "").Contains("Welcome.txt")));
                 Assert.StartsWith("Welcome to the CLM Explorer", File.ReadAllText(Path.Combine(clme, "Gui", "Welcome.txt")));
-            }
-            finally
-            {
-                sync.Kill();
-            }
+            });
         }
 
         [Fact]
@@ -83,16 +89,11 @@ namespace Tests
             File.WriteAllText(Path.Combine(clme, "Data", "Cong.dat"), localCong);
             File.WriteAllText(Path.Combine(clme, "Data", "Students.dat"), "[STUDENTS]\r\nold\r\n");
 
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 Assert.True(Run.Until(() => Download(container, "Cong.dat") == localCong));
                 Assert.True(Run.Until(() => Run.ReadOrNull(Path.Combine(clme, "Data", "Students.dat")) == serverStudents));
-            }
-            finally
-            {
-                sync.Kill();
-            }
+            });
         }
 
         [Fact]
@@ -101,17 +102,12 @@ namespace Tests
             string home = Run.Home(out string clme);
             Account(home, "4004", "0000");
             Run.SetRegistry(home, "SyncPrevPIN", "0000");
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 Assert.True(Run.Until(() => (Run.ReadOrNull(Path.Combine(clme, "SyncLog.log")) ?? "").Contains("WARN: Invalid credentials")));
                 Assert.True(Run.Until(() => Run.GetRegistry(home, Run.Settings, "SyncPIN") == ""));
                 Assert.Equal("", Run.GetRegistry(home, Run.Settings, "SyncPrevPIN"));
-            }
-            finally
-            {
-                sync.Kill();
-            }
+            });
         }
 
         [Fact]
@@ -126,19 +122,14 @@ namespace Tests
             bad.Properties.ContentMD5 = Convert.ToBase64String(new byte[16]);
             bad.SetProperties();
 
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 string log = Path.Combine(clme, "SyncLog.log");
                 Assert.True(Run.Until(() => (Run.ReadOrNull(log) ?? "").Contains("Download incomplete")));
                 Assert.Contains("Skipping blob outside container folder: ..|Escape.dat", File.ReadAllText(log));
                 Assert.False(File.Exists(Path.Combine(clme, "Escape.dat")));
                 Assert.False(File.Exists(Path.Combine(clme, "Data", "Bad.dat")));
-            }
-            finally
-            {
-                sync.Kill();
-            }
+            });
         }
 
         [Fact]
@@ -150,18 +141,13 @@ namespace Tests
             File.WriteAllText(Path.Combine(clme, "Data", "Students.dat"),
                 "[FAMILIES]\r\n1|x\r\n[STUDENTS]\r\n11|a|b|c|d|Ann Lee|ann@example.org\r\n12|a|b|c|d|Bob Ray|bob@example.org\r\n");
 
-            var sync = Run.Start(home, "mono", "CLMESync.exe");
-            try
+            WhileRunning(home, sync =>
             {
                 JArray users = null;
                 Assert.True(Run.Until(() => (users = PostedUsers("7007")).Count == 2));
                 Assert.Equal(new[] { "11 Ann Lee ann@example.org 7007", "12 Bob Ray bob@example.org 7007" },
                     users.Select(u => u["StudentID"] + " " + u["FullName"] + " " + u["Email"] + " " + u["CongID"]));
-            }
-            finally
-            {
-                sync.Kill();
-            }
+            });
         }
 
         static JArray PostedUsers(string congid)
