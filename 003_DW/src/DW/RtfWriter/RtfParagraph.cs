@@ -139,12 +139,13 @@ namespace DW.RtfWriter
             Margins.Render(rtf, @"\li", @"\ri", @"\sa");
             rtf.Append(' ');
             // Runs of characters whose formats are the same.
+            string[] codes = Enumerable.Range(0, text.Length).Select(i => FormatAt(i).Codes()).ToArray();
             int start = 0;
             for (int i = 1; i <= text.Length; i++)
             {
-                if (i == text.Length || FormatAt(i).Codes() != FormatAt(start).Codes())
+                if (i == text.Length || codes[i] != codes[start])
                 {
-                    rtf.Append('{').Append(FormatAt(start).Codes()).Append(' ').Append(Escape(text.Substring(start, i - start))).Append('}');
+                    rtf.Append('{').Append(codes[start]).Append(' ').Append(Escape(text.Substring(start, i - start))).Append('}');
                     start = i;
                 }
             }
