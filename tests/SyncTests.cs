@@ -85,6 +85,7 @@ namespace Tests
             Delete(container, "Cong.dat");
             string serverStudents = "[STUDENTS]\r\n" + Guid.NewGuid() + "\r\n";
             container.GetBlockBlobReference("Students.dat").UploadText(serverStudents);
+            container.GetBlockBlobReference("Empty.dat").UploadText("");
             string localCong = "[CONG]\r\n" + Guid.NewGuid() + "\r\n";
             File.WriteAllText(Path.Combine(clme, "Data", "Cong.dat"), localCong);
             File.WriteAllText(Path.Combine(clme, "Data", "Students.dat"), "[STUDENTS]\r\nold\r\n");
@@ -93,6 +94,30 @@ namespace Tests
             {
                 Assert.True(Run.Until(() => Download(container, "Cong.dat") == localCong));
                 Assert.True(Run.Until(() => Run.ReadOrNull(Path.Combine(clme, "Data", "Students.dat")) == serverStudents));
+                Assert.True(Run.Until(() => Run.ReadOrNull(Path.Combine(clme, "Data", "Empty.dat")) == ""));
+            });
+        }
+
+        [Fact]
+        public void FailedListingUploadsNothingOverTheServer()
+        {
+            Assert.Empty(CLMESync.AzureService.ListBlobs());
+            Assert.Equal(CLMESync.SASSuccessCode.ConnectionError, CLMESync.AzureService.SuccessStatus);
+
+            // The stand-in's SAS of 8008 reads and writes its container but may not list it.
+            string home = Run.Home(out string clme);
+            Account(home, "8008", "8888");
+            var container = Run.DataContainer("8008", "8888");
+            string serverStudents = "[STUDENTS]\r\n" + Guid.NewGuid() + "\r\n";
+            container.GetBlockBlobReference("Students.dat").UploadText(serverStudents);
+            File.WriteAllText(Path.Combine(clme, "Data", "Students.dat"), "[STUDENTS]\r\nold\r\n");
+
+            WhileRunning(home, sync =>
+            {
+                // updates.txt is written once the first pass is over.
+                Assert.True(Run.Until(() => File.Exists(Path.Combine(clme, "updates.txt"))));
+                Assert.Contains("Connection error listing blobs", File.ReadAllText(Path.Combine(clme, "SyncLog.log")));
+                Assert.Equal(serverStudents, Download(container, "Students.dat"));
             });
         }
 

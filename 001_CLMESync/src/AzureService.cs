@@ -71,14 +71,14 @@ namespace CLMESync
                 SuccessStatus = SASSuccessCode.Success;
 
             }
-            catch (StorageException ex)
+            catch (Exception ex)
             {
                 logger.Error("Connection error listing blobs");
                 SuccessStatus = SASSuccessCode.ConnectionError;
                 LastErrorMessage = ex.Message;
             }
 
-            // On a StorageException this returns whatever was gathered before the error, possibly
+            // On an error this returns whatever was gathered before the error, possibly
             // nothing. Check SuccessStatus to tell a failed listing from an empty one.
             return blobCollection;
         }
@@ -108,7 +108,7 @@ namespace CLMESync
                     byte[] blobChunkContent = new byte[bytesRead];
                     using (MemoryStream stream = new MemoryStream())
                     {
-                        item.Blob.DownloadRangeToStream(stream, offset, bytesRead); // chunk to MemoryStream
+                        if (bytesRead > 0) item.Blob.DownloadRangeToStream(stream, offset, bytesRead); // chunk to MemoryStream
                         stream.Position = 0;
                         stream.Read(blobChunkContent, 0, blobChunkContent.Length);
                         using (FileStream fs = new FileStream(item.LocalPath, FileMode.OpenOrCreate))
@@ -140,8 +140,8 @@ namespace CLMESync
         }
         /// <summary>
         /// Downloads in 256 KB ranges, writing each one at its offset. A 600 KB blob takes 3
-        /// ranges: 256, 256, then 88 KB. The do-while runs at least once, even for a zero-length
-        /// blob.
+        /// ranges: 256, 256, then 88 KB. The do-while runs at least once: for a zero-length blob it
+        /// downloads no range and only creates the empty file.
         /// </summary>
         internal static bool DownloadItemChunked(SyncItem item)
         {
@@ -163,7 +163,7 @@ namespace CLMESync
                 byte[] blobChunkContent = new byte[bytesRead];
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    item.Blob.DownloadRangeToStream(stream, offset, bytesRead); // chunk to MemoryStream
+                    if (bytesRead > 0) item.Blob.DownloadRangeToStream(stream, offset, bytesRead); // chunk to MemoryStream
                     stream.Position = 0;
                     stream.Read(blobChunkContent, 0, blobChunkContent.Length);
                     using (FileStream fs = new FileStream(item.LocalPath, FileMode.OpenOrCreate))

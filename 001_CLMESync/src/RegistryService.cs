@@ -25,7 +25,7 @@ namespace CLMESync
             }
             catch
             {
-                return null;
+                return Default;
             }
         }
         /// <summary>

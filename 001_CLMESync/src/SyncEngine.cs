@@ -194,7 +194,6 @@ namespace CLMESync
                         {
                             syncGroup.ServerHasChanged = true;
                             loadList = true;
-                            syncGroup.PrevLastModifiedTime = (DateTimeOffset)syncGroup.LastModifiedTime;
                             Globals.Logger.Info("Container (" + syncGroup.SubFolder + ") changed");
                         }
 
@@ -215,6 +214,8 @@ namespace CLMESync
                         // Load blob list into SyncItems collection
                         if (SuccessStatus == SASSuccessCode.Success)
                         {
+                            // A change counts as seen only once its listing came through.
+                            syncGroup.PrevLastModifiedTime = (DateTimeOffset)syncGroup.LastModifiedTime;
                             // .json blobs are never synced.
                             foreach (var blob in blobList.Where(x => !x.Name.EndsWith(".json")).ToList())
                             {
@@ -243,6 +244,12 @@ namespace CLMESync
                                 syncItem.MD5Server = blob.Properties.ContentMD5;
                             }
                         }
+                        else
+                        {
+                            // Without the listing, server files would read as missing and be
+                            // overwritten by uploads, so the group sits out this pass.
+                            syncGroup.Container = null;
+                        }
                     }
                 }
 
@@ -252,7 +259,7 @@ namespace CLMESync
 
                 foreach (var syncGroup in syncList) // for each container; BIN, GUI, DATA
                 {
-                    // Don't sync if SAS had invalid credentials
+                    // Don't sync if SAS had invalid credentials or the listing failed
                     if (syncGroup.Container != null)
                     {
                         // Items never found on the server keep ExistsServer false and are
@@ -355,8 +362,8 @@ namespace CLMESync
                             }
                         }
                     }
-                    // Runs even when the container is null, so a change seen this pass is not
-                    // acted on in a later pass.
+                    // Runs even when the container is null; a change whose listing failed is seen
+                    // again next pass, as PrevLastModifiedTime was not moved on.
                     syncGroup.ServerHasChanged = false;
                 }
                 Console.WriteLine("DONE");
@@ -386,7 +393,7 @@ namespace CLMESync
                 SASResponse sasResponse = null;
 
                     // Acquires new SAS
-                    Globals.Logger.Info("logging in: " + congid + "/" + "************".Substring(pin.Length));
+                    Globals.Logger.Info("logging in: " + congid + "/" + "************".Substring(Math.Min(pin.Length, 12)));
                     string regkey = RegistryService.GetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "RegistrationKey", "");
                     string machinename = Environment.MachineName;
 

@@ -2,7 +2,8 @@
 // (https://sync-api.example/api/Sync), which checks an account and hands out the SAS for its data
 // container, and the web app (https://webapp.example/api/Users), which takes the student list.
 // Blob storage itself is Azurite, the account "blobstore" at https://blobstore.example.
-// Settings (environment): SYNC_ACCOUNTS "congid:pin,...", WEBAPP_TOKEN, BLOB_KEY, PUBLISH_DIR,
+// Settings (environment): SYNC_ACCOUNTS "congid:pin[:nolist],..." (nolist: the data SAS may not list
+// the container), WEBAPP_TOKEN, BLOB_KEY, PUBLISH_DIR,
 // TLS_CERT and TLS_KEY (PEM files).
 using System.Collections.Concurrent;
 using System.Net;
@@ -15,7 +16,7 @@ using Newtonsoft.Json.Linq;
 string Setting(string name) => Environment.GetEnvironmentVariable(name) ?? "";
 
 var accounts = Setting("SYNC_ACCOUNTS").Split(',', StringSplitOptions.RemoveEmptyEntries)
-    .Select(a => a.Split(':')).ToDictionary(a => a[0], a => a[1]);
+    .Select(a => a.Split(':')).ToDictionary(a => a[0]);
 var storage = new CloudStorageAccount(new StorageCredentials("blobstore", Setting("BLOB_KEY")),
     new StorageUri(new Uri("https://blobstore.example")), null, null, null);
 var blobClient = storage.CreateCloudBlobClient();
@@ -49,7 +50,7 @@ app.MapPost("/api/Sync", async (HttpRequest request) =>
     string congid = (string)body["congid"] ?? "";
     string sas = "";
     // A wrong PIN gets no data SAS, which the program reads as invalid credentials.
-    if (!(bool)body["nodata"] && accounts.TryGetValue(congid, out string pin) && pin == (string)body["pin"])
+    if (!(bool)body["nodata"] && accounts.TryGetValue(congid, out string[] account) && account[1] == (string)body["pin"])
     {
         var container = blobClient.GetContainerReference("data-" + congid.ToLowerInvariant());
         await container.CreateIfNotExistsAsync();
@@ -58,8 +59,8 @@ app.MapPost("/api/Sync", async (HttpRequest request) =>
         {
             Services = SharedAccessAccountServices.Blob,
             ResourceTypes = SharedAccessAccountResourceTypes.Container | SharedAccessAccountResourceTypes.Object,
-            Permissions = SharedAccessAccountPermissions.Read | SharedAccessAccountPermissions.Write
-                | SharedAccessAccountPermissions.List | SharedAccessAccountPermissions.Delete,
+            Permissions = SharedAccessAccountPermissions.Read | SharedAccessAccountPermissions.Write | SharedAccessAccountPermissions.Delete
+                | (account.Length > 2 && account[2] == "nolist" ? 0 : SharedAccessAccountPermissions.List),
             SharedAccessExpiryTime = DateTimeOffset.UtcNow.AddHours(5),
         });
     }

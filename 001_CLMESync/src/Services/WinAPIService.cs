@@ -61,9 +61,13 @@ namespace CLMESync.Services
                         "mydata");
                 }
             }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // The program at AppPath could not be started: the user is told why.
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
             catch
             {
-                // Launch failures are swallowed, so callers get no signal.
                 return;
             }
         }
@@ -73,8 +77,8 @@ namespace CLMESync.Services
             System.IntPtr handle = process.MainWindowHandle;
 
             // Restores a minimized window first. MainWindowHandle is zero when the process has no
-            // main window, and then both calls do nothing.
-            ShowWindow(handle, SW_RESTORE);
+            // main window, and then the calls do nothing.
+            if (IsIconic(handle)) ShowWindow(handle, SW_RESTORE);
             SetForegroundWindow(handle);
         }
     }
