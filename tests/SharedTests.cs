@@ -82,12 +82,12 @@ namespace Tests
         }
 
         [Fact]
-        public void CancellationCaptionAndIsCancelledDisagreeOnAWhitespaceReason()
+        public void CancellationCaptionAndIsCancelledAgreeOnAWhitespaceReason()
         {
             var week = new TMSShared.Week { CancelReason = " " };
-            Assert.Equal(" ", week.GetCancellationCaption());
+            Assert.Null(week.GetCancellationCaption());
             Assert.False(week.GetIsCancelled());
-            week = new TMSShared.Week { IsAssembly = true };
+            week = new TMSShared.Week { IsAssembly = true, CancelReason = " " };
             Assert.Equal("Assembly", week.GetCancellationCaption());
             Assert.True(week.GetIsCancelled());
         }

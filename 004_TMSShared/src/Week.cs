@@ -36,8 +36,8 @@ namespace TMSShared
         /// <returns></returns>
         public string GetCancellationCaption()
         {
-            // A non-empty CancelReason takes precedence over the assembly caption.
-            if (!String.IsNullOrEmpty(CancelReason))
+            // A CancelReason that is not blank takes precedence over the assembly caption.
+            if (!String.IsNullOrWhiteSpace(CancelReason))
             {
                 return CancelReason;
             }
@@ -54,9 +54,7 @@ namespace TMSShared
         /// <returns></returns>
         public bool GetIsCancelled()
         {
-           // A whitespace-only CancelReason does not count as cancelled here. Yet
-           // GetCancellationCaption returns it, because that method only checks for null or empty.
-           // The two checks can disagree.
+           // A whitespace-only CancelReason does not count as cancelled, nor as a caption.
            return (IsAssembly || !String.IsNullOrWhiteSpace(CancelReason));
         }
 

@@ -338,14 +338,15 @@ namespace S140Generator
 
 
                 // Only descriptions ending in ')' get smaller timing text. LastIndexOf picks the
-                // final bracket pair, so earlier brackets in a title are left alone. A ')' with no
-                // '(' gives a start index of 0.
+                // final bracket pair, so earlier brackets in a title are left alone. The text has the
+                // two characters of the bullet before the description. A ')' with no '(' starts the
+                // range at the space after the bullet.
                 if (item.Description.EndsWith(")"))
                 {
                     int idxFirstParen = item.Description.LastIndexOf('(');
                     int idxLastParen = item.Description.LastIndexOf(')');
 
-                    fmt = par.addCharFormat(idxFirstParen + 1, idxLastParen + 1);
+                    fmt = par.addCharFormat(idxFirstParen + 2, idxLastParen + 3);
                     fmt.FontSize = 10;
                 }
 

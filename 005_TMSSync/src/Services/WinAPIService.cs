@@ -50,7 +50,10 @@ namespace TMSSync.Services
             }
         }
 
-        public static void LaunchCLME()
+        /// <summary>
+        /// False when the program could not be started or brought forward.
+        /// </summary>
+        public static bool LaunchCLME()
         {
             try
             {
@@ -59,7 +62,7 @@ namespace TMSSync.Services
                 if (clme != null)
                 {
                     BringToFront(clme);
-                    return;
+                    return true;
                 }
 
                 string appPath = RegistryService.GetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "AppPath", @"C:\Program Files (x86)\CLM Explorer\CLME20.exe");
@@ -68,18 +71,20 @@ namespace TMSSync.Services
                 // "CLME20" lookup.
                 appPath = appPath.Replace("CLME.exe", "CLME20.exe").Replace("CLME19.exe", "CLME20.exe");
 
-                // Any launch failure is swallowed, and callers get no signal.
                 Process.Start(appPath, "mydata");
+                return true;
             }
             catch
-            { }
+            {
+                return false;
+            }
         }
 
         public static void BringToFront(Process process)
         {
             IntPtr handle = process.MainWindowHandle;
 
-            ShowWindow(handle, SW_RESTORE);
+            if (IsIconic(handle)) ShowWindow(handle, SW_RESTORE);
             SetForegroundWindow(handle);
         }
 
