@@ -1,5 +1,0 @@
-using Microsoft.WindowsAzure.Storage.Blob;
-
-namespace CLMESync
-{
-}
