@@ -63,8 +63,7 @@ namespace CLMESync
                 {
                     if (item.GetType() == typeof(CloudBlockBlob))
                     {
-                        CloudBlockBlob blob = (CloudBlockBlob)item;
-                        blobCollection.Add(blob);
+                        blobCollection.Add((CloudBlockBlob)item);
                     }
                 }
 
@@ -211,8 +210,7 @@ namespace CLMESync
                 item.ExistsServer = true;
                 item.MD5Server = item.MD5Local;
                 // Sortable "s" format, yyyy-MM-ddTHH:mm:ss, in UTC but with no zone marker.
-                string modified = DateTime.UtcNow.ToString("s");
-                container.Metadata["modified"] = modified;
+                container.Metadata["modified"] = DateTime.UtcNow.ToString("s");
                 // SetMetadata sends the whole local Metadata dictionary. The container should come
                 // from GetContainer so its other keys were loaded and get written back unchanged.
                 container.SetMetadata();

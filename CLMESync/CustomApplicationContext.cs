@@ -32,8 +32,7 @@ namespace CLMESync
         /// </summary>
         public CustomApplicationContext()
         {
-            string runKey = System.Reflection.Assembly.GetEntryAssembly().Location ;
-            RegistryService.SetStringValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Run", "CLMESync", runKey);
+            RegistryService.SetStringValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Run", "CLMESync", System.Reflection.Assembly.GetEntryAssembly().Location);
             RegistryService.SetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "SyncShutdown", "0");
             Globals.Logger.Info("");
             Globals.Logger.Info("Program started");

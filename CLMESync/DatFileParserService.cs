@@ -35,13 +35,12 @@ namespace CLMESync
                             // Pipe-separated fields: 0 is the id, 5 the full name, 6 the email. A
                             // non-numeric id becomes 0.
                             entry = line.Split('|');
-                            UsersDTO dto = new UsersDTO()
+                            userList.Add(new UsersDTO()
                             {
                                 StudentID = entry[0].ToInt(),
                                 FullName = entry[5],
                                 Email = entry[6]
-                            };
-                            userList.Add(dto);
+                            });
                         }
                     }
                    

@@ -40,8 +40,7 @@ namespace CLMESync
                 logfile.MaxArchiveFiles = 30;
 
                 config.AddTarget("file", logfile);
-                var rule1 = new LoggingRule("*", LogLevel.Debug, logfile);
-                config.LoggingRules.Add(rule1);
+                config.LoggingRules.Add(new LoggingRule("*", LogLevel.Debug, logfile));
                 LogManager.Configuration = config;
             } catch(Exception ex)
             {

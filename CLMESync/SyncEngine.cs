@@ -417,11 +417,11 @@ namespace CLMESync
                             // exception and becomes ConnectionError.
                             HttpResponseMessage response = client.PostAsync("https://sync-api.example/api/Sync", content).Result;
                             Globals.Logger.Info("response: " + response.StatusCode.ToString());
-                            var json2 = response.Content.ReadAsStringAsync().Result;
+                            var responseJson = response.Content.ReadAsStringAsync().Result;
                             if (response.StatusCode == HttpStatusCode.OK)
                             {
                             // Convert json to class SASResponse
-                            sasResponse = JsonConvert.DeserializeObject<SASResponse>(json2);
+                            sasResponse = JsonConvert.DeserializeObject<SASResponse>(responseJson);
 
                                 // Set up SAS for each SyncGroup
                                 SyncList[0].ExpiryTime = sasResponse.ExpiryOffsetBin;

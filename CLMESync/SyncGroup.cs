@@ -38,7 +38,7 @@ namespace CLMESync
                 }
                 // Parse uses the current culture and discards the original Kind; the value is then
                 // labelled UTC as stated above.
-                return (DateTimeOffset)DateTime.SpecifyKind(dt, DateTimeKind.Utc);
+                return DateTime.SpecifyKind(dt, DateTimeKind.Utc);
             }
         }
 

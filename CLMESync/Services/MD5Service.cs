@@ -17,8 +17,7 @@ namespace CLMESync.Services
             {
                 using (var md5 = MD5.Create())
                 {
-                    var hash = md5.ComputeHash(stream);
-                    return Convert.ToBase64String(hash);
+                    return Convert.ToBase64String(md5.ComputeHash(stream));
                 }
             }
         }
@@ -38,8 +37,7 @@ namespace CLMESync.Services
                 }
                 using (var md5 = MD5.Create())
                 {
-                    var textBytes = encoding.GetBytes(text);
-                    return Convert.ToBase64String(md5.ComputeHash(textBytes));
+                    return Convert.ToBase64String(md5.ComputeHash(encoding.GetBytes(text)));
                 }
             }
             catch (Exception)

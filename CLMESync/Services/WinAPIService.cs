@@ -55,7 +55,7 @@ namespace CLMESync.Services
                 {
                     // Paths stored for older executable names are redirected to CLME20.exe; the
                     // default path is used when AppPath is absent.
-                    Process.Start(@RegistryService.GetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "AppPath", @"C:\Program Files (x86)\CLM Explorer\CLME20.exe")
+                    Process.Start(RegistryService.GetStringValue(@"HKEY_CURRENT_USER\Software\TMS Explorer\Settings", "AppPath", @"C:\Program Files (x86)\CLM Explorer\CLME20.exe")
                         .Replace("CLME.exe", "CLME20.exe")
                         .Replace("CLME19.exe", "CLME20.exe"),
                         "mydata");
