@@ -264,7 +264,7 @@ namespace S140Generator
             }
 
             // Classroom headings appear only when some week uses the auxiliary classroom.
-            if (hasAuxClass && section.LeftHeading != null && hasAuxClass)
+            if (hasAuxClass && section.LeftHeading != null)
             {
                 par = table.cell(rowIndex, 3).addParagraph();
 

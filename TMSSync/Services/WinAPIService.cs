@@ -29,9 +29,7 @@ namespace TMSSync.Services
         {
             try
             {
-                Process[] processes = Process.GetProcesses();
-
-                foreach (Process p in processes)
+                foreach (Process p in Process.GetProcesses())
                 {
                     // ProcessName has no ".exe"; matching is exact and case-sensitive, and the
                     // first hit wins.
